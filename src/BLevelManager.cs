@@ -90,7 +90,7 @@ public class BLevelManager : MonoBehaviour {
 		float cameraHeight = 0;
 		
 		// Every fifth platform from index 4 (4, 9, 14, ...) is a long jump with a gap of 6.5 +
-		// index/50, which has no upper bound. For example, index 49 gives 7.48.
+		// index/50, capped at 8. For example, index 49 gives 7.48.
 		if (m_currentIndex > 2 && (m_currentIndex + 1) % 5 == 0) {
 			
             float byPass = m_currentIndex / 50.0f;
@@ -99,7 +99,7 @@ public class BLevelManager : MonoBehaviour {
 				byPass = 1.5f;
 			}
 
-			m_currentHeight += DIFFICULTY_9_TOP + 1.0f + m_currentIndex / 50.0f;
+			m_currentHeight += DIFFICULTY_9_TOP + 1.0f + byPass;
 			
 			byPass = m_currentIndex / 100.0f;
 			

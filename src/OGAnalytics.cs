@@ -216,9 +216,8 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics
 	bool IsUniqueEvent(string eventUniqueString)
 	{
 		string eventUniqueStrings = PlayerPrefs.GetString(PlayerPrefsKeyUniqueEventStrings, string.Empty);
-		// This is a substring test on the whole saved list, so a key also counts as seen when it
-		// appears inside a longer saved key.
-		if (eventUniqueStrings.Contains(eventUniqueString)) { return false; }
+		// Whole entries of the saved list are compared, so a key inside a longer saved key is not seen.
+		if (System.Array.IndexOf(eventUniqueStrings.Split(','), eventUniqueString) >= 0) { return false; }
 		return true;
 	}
 
@@ -226,7 +225,7 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics
 	{
 		string eventUniqueStrings = PlayerPrefs.GetString(PlayerPrefsKeyUniqueEventStrings, string.Empty);
 
-		if (eventUniqueStrings.Contains(eventUniqueString)) { return; }
+		if (System.Array.IndexOf(eventUniqueStrings.Split(','), eventUniqueString) >= 0) { return; }
 
 		PlayerPrefs.SetString(PlayerPrefsKeyUniqueEventStrings, eventUniqueStrings + "," + eventUniqueString);
 		PlayerPrefs.Save();
@@ -328,7 +327,7 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics
 	/// <summary>
 	/// Returns the 1-based index of the first target the score does not exceed, so targets must be
 	/// ascending. A score equal to a target stays on that level, and a score above every target
-	/// falls back to 1.
+	/// gets the last level.
 	/// </summary>
 	int CalculateLevel(int score, int[] levelTargetScores)
 	{
@@ -338,7 +337,7 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics
 			if (score > levelTargetScores[levelIndex]) { continue; }
 			return levelIndex + 1;
 		}
-		return 1;
+		return levelTargetScores.Length;
 	}
 
 	void OnEveryMinute(int appTimeInMinute)

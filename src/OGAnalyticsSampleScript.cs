@@ -22,7 +22,7 @@ public class OGAnalyticsSampleScript : MonoBehaviour
 		public static readonly string OGAnalyticsGameKeyAndroid = "YOUR_ANDROID_GAME_KEY";
 		public static readonly string OGAnalyticsSecretKeyAndroid = "YOUR_ANDROID_SECRET_KEY";
 		/// <summary>
-		/// Must stay ascending for CalculateLevel, and scores above 200 map back to level 1.
+		/// Must stay ascending for CalculateLevel.
 		/// </summary>
 		public static readonly int[] OGAnalyticsEndlessLevelIntervals = new int[]{5,10,15,20,25,30,35,40,45,50,100,150,200};		// Expected to be +- 25% of actual full completion rate for endless mode
 		public static readonly string[] OGAnalyticsResourceCurrencies = new string[]{"Coin", "Character", "CrossSellApp", "Minute"};

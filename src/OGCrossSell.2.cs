@@ -56,6 +56,14 @@ public class CsAppConfig
 	public string fullAdLandscapeHash;
 }
 
+public enum CsAppStatus
+{
+	PreparingAd,
+	ReadyToServe,
+	LimitReached,
+	Installed
+}
+
 // need to sync with server - in future
 public class OGCrossSellDb
 {

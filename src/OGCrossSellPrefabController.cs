@@ -59,8 +59,7 @@ public class OGCrossSellPrefabController : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		
 		float timing = 0.5f;
-        // Grows to 0.8, not to adImagefinalScale, which this class never reads.
-        LeanTween.scale(this.adImage, new Vector3(0.8f, 0.8f, 1), timing).setEase(LeanTweenType.easeOutBounce); 
+        LeanTween.scale(this.adImage, new Vector3(adImagefinalScale, adImagefinalScale, 1), timing).setEase(LeanTweenType.easeOutBounce); 
 	}
 
 	public void OpenButtonClicked()

@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml;
-using System.Xml.Serialization.Configuration;
-using System.Xml.XmlConfiguration;
 using System.Xml.Serialization;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -52,7 +52,7 @@ public class OGMmediaAd : Singleton<OGMmediaAd>, IOGMmediaAd
             }
 
 			// The agent prefab must exist before the static events below are raised.
-			Singleton<OGTechMgr>.Instance.InstantiatePrefab("MmediaAdAgent");
+			Singleton<OGTechMgr>.Instance.InstantiatePrefab("MmediaAdAgent").GetComponent<MmediaAdListener>().Enable();
 
             MmediaAdAgent.OnReceiveAd += OnReceiveAd;
             MmediaAdAgent.OnPresentScreenInterstitial+= OnPresentScreenInterstitial;

@@ -30,7 +30,7 @@ public class OGNativeAlert : Singleton<OGNativeAlert>, IOGNativeAlert
     #endregion MonoBehavior Cycles
 
     #region OGAlertInterface
-    public void ShowAlert(string title, string msg, string otherButtonTitle, OnAlertDismissedDelegate onAlertDismissedDelegate)
+    public void ShowAlert(string title, string msg, string otherButtonTitle, OnAlertDismissedDelegate onAlertDismissedDelegate = null)
     {
         if (Application.isEditor)
         {

@@ -50,9 +50,9 @@ public class OGNativeAppStore : Singleton<OGNativeAppStore>, IOGNativeAppStore
     /// </summary>
     public void OnAppStoreClose(string message)
     {
-        Debug.Log("<<<<< [CALLBACK] OGNativeAppStore.OnInAppAppStoreClosed() called received");
         if (isAppStoreOpened)
         {
+            Debug.Log("<<<<< [CALLBACK] OGNativeAppStore.OnInAppAppStoreClosed() called received");
             isAppStoreOpened = false;
             if (onAppStoreCloseDelegate != null)
             {

@@ -113,19 +113,19 @@ public class OGRateUsSampleScript : MonoBehaviour {
 		// Sent on every close, with the incent flag and the answer as parameters. The value is app
 		// time in seconds.
 		Singleton<OGAnalytics>.Instance.DesignEventSplitNTimes (
-			event_id:"OGRateUs",
-			paramFourLetterCode1: incentOrNon, 
-			paramFourLetterCode2: yesNo, 
-			value: Singleton<OGStats>.Instance.AppTimeInSeconds);
+			category:"OGRateUs",
+			subCategory: incentOrNon, 
+			outcome: yesNo, 
+			eventValue: Singleton<OGStats>.Instance.AppTimeInSeconds);
 		if (isYes) {
 			// Only a Yes sends this second event. Its id carries the flag, e.g.
 			// "OGRateUs.Incent.Yes" or "OGRateUs.NonIncent.Yes".
 			Singleton<OGAnalytics>.Instance.DesignEventOnlyOnce (
-				event_id:"OGRateUs."+incentOrNon+".Yes",
-				paramFourLetterCode1: "OGRateUs", 
-				paramFourLetterCode2: incentOrNon, 
-				paramFourLetterCode3: yesNo, 
-				value: Singleton<OGStats>.Instance.AppTimeInSeconds);
+				uniqueString:"OGRateUs."+incentOrNon+".Yes",
+				category: "OGRateUs", 
+				subCategory: incentOrNon, 
+				outcome: yesNo, 
+				eventValue: Singleton<OGStats>.Instance.AppTimeInSeconds);
 		}
 
 		// reward
@@ -153,8 +153,8 @@ public class OGRateUsSampleScript : MonoBehaviour {
 	void _Mock_ShowIncentRateUsWithConditions ()
 	{
 		Singleton<OGRateUs>.Instance.ShowIncentRateUsIfConditions (
-			firstTimeGapInMin: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertFirstTimeGapInMinutes,
-			subsequentGapInMin: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertSubsequentGapInMinutes);
+			firstTimeGapInMinutes: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertFirstTimeGapInMinutes,
+			subsequentTimeGapInMinutes: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertSubsequentGapInMinutes);
 	}
 
     public void ResultScreen__OnEnter()
@@ -163,8 +163,8 @@ public class OGRateUsSampleScript : MonoBehaviour {
 		// checked afterwards by OGRateUs.
 		if (isNewHighscore && highscore >= Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsSystemPromptMinimumHighscore) {
 			Singleton<OGRateUs>.Instance.ShowIncentRateUsIfConditions (
-				firstTimeGapInMin: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertFirstTimeGapInMinutes,
-				subsequentGapInMin: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertSubsequentGapInMinutes);			
+				firstTimeGapInMinutes: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertFirstTimeGapInMinutes,
+				subsequentTimeGapInMinutes: Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentAlertSubsequentGapInMinutes);			
 		}
     }
 

@@ -1,6 +1,4 @@
 using System;
-using System.Xml.Serialization.Configuration;
-using System.Xml.XmlConfiguration;
 using System.Xml.Serialization;
 using UnityEngine.SceneManagement;
 using UnityEngine;

@@ -25,8 +25,8 @@ public class ShopButton : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Index 0 is unlocked, 1 is score-locked and 2 is coin-locked. The visibility block runs for
-	/// every sprite, so the last entry's state wins, not the one asked for.
+	/// Index 0 is unlocked, 1 is score-locked and 2 is coin-locked. Only the state asked for sets
+	/// the sprite and what is shown.
 	/// </summary>
 	public void UpdateButton (int index)
 	{
@@ -36,28 +36,28 @@ public class ShopButton : MonoBehaviour
 			if (i == index)
 			{
  				 GetComponent<Image>().sprite = sprite;
-			}
 
-			if (i == 0)
-			{
-				m_objectCar.SetActive(true);
-				m_textCurrency.gameObject.SetActive(false);
-				m_textCurrency.text = string.Empty;
-				m_objectCandy.gameObject.SetActive(false);
-			}
-			else if (i == 1)
-			{ 
-				m_objectCar.SetActive(false);
-				m_textCurrency.gameObject.SetActive(true); 
-				m_textCurrency.text = "10 PTS";
-				m_objectCandy.gameObject.SetActive(false);
-			}
-			else if (i == 2)
-			{ 
-				m_objectCar.SetActive(false);
-				m_textCurrency.gameObject.SetActive(true); 
-				m_textCurrency.text = "$100";
-				m_objectCandy.gameObject.SetActive(true);
+				if (i == 0)
+				{
+					m_objectCar.SetActive(true);
+					m_textCurrency.gameObject.SetActive(false);
+					m_textCurrency.text = string.Empty;
+					m_objectCandy.gameObject.SetActive(false);
+				}
+				else if (i == 1)
+				{ 
+					m_objectCar.SetActive(false);
+					m_textCurrency.gameObject.SetActive(true); 
+					m_textCurrency.text = "10 PTS";
+					m_objectCandy.gameObject.SetActive(false);
+				}
+				else if (i == 2)
+				{ 
+					m_objectCar.SetActive(false);
+					m_textCurrency.gameObject.SetActive(true); 
+					m_textCurrency.text = "$100";
+					m_objectCandy.gameObject.SetActive(true);
+				}
 			}
 
 			i++;
