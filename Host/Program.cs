@@ -30,6 +30,11 @@ public static class Program
 			Driver.DevelopmentBuild |= args.Contains("--dev");
 			Scenes.Game();
 		}
+		else if (typeof(GameMgr).Assembly.GetType(args[1]) == null)
+		{
+			Console.Error.WriteLine("No sample script named " + args[1] + ". " + Usage);
+			return 2;
+		}
 		else
 		{
 			Driver.DevelopmentBuild = true;

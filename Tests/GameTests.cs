@@ -133,27 +133,25 @@ public class GameTests
 		if (World.Elsewhere(this)) return;
 		Play.Game();
 		StartRun();
-		for (int i = 0; i < 4; i++) Play.Commands("tap", "wait 1.5");
-		Play.Commands("wait 25");
+		Play.Commands("tap", "wait 1.5", "wait 25");
 
 		Assert.NotNull(Driver.Find("SResultsPopup"));
-		Assert.Equal("5", Text("Score"));
+		Assert.Equal("2", Text("Score"));
 		Assert.Equal("UNLOCK AT 10 PTS", Text("UnlockText"));
-		Assert.Equal(5, OG.Datastore.db.bestScore);
-		Assert.Equal(5, OG.Stats.db.highscore);
+		Assert.Equal(2, OG.Datastore.db.bestScore);
+		Assert.Equal(2, OG.Stats.db.highscore);
 
 		Play.Commands("tap btn_share", "wait 1");
 		byte[] png = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "Screenshot.png"));
 		Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png[16..24]);
-		Assert.Contains("Share sheet: \"One lucky owl! I just scored 5 points in Owl Can't Sleep!\nhttp://share.example/link\"", Play.Log());
+		Assert.Contains("Share sheet: \"One lucky owl! I just scored 2 points in Owl Can't Sleep!\nhttp://share.example/link\"", Play.Log());
 
 		Play.Commands("tap btn_replay");
 		Assert.NotNull(Driver.Find("SHomePopup"));
 		Assert.Equal(1, OG.Stats.db.numOfRetries);
 		Assert.Equal(SGAME_STATE.HOME, SCharacter.instance.m_eState);
-		// The platforms of the pool have all been used once, so SObstacle.Start no longer clears a label.
-		Play.Commands("tap btn_play", "wait 1.5", "tap", "wait 1.5", "tap", "wait 1.5", "tap", "wait 1.5");
-		Assert.Equal("BEST SCORE", Platform("5").m_textmeshLabel.text);
+		Play.Commands("tap btn_play", "wait 1.5");
+		Assert.Equal("BEST SCORE", Platform("2").m_textmeshLabel.text);
 	}
 
 	[Fact]

@@ -37,7 +37,6 @@ public class SObstacle : MonoBehaviour
 		if (m_textmeshLabel) 
 		{
 			m_textmeshLabel.gameObject.GetComponent<Renderer> ().sortingOrder = 11;
-			m_textmeshLabel.text = string.Empty;
 		}
 	}
 	
