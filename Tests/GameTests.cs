@@ -8,13 +8,6 @@ public class GameTests
 {
 	static string Text(string name) { return Play.Find<Text>(name).text; }
 
-	static SObstacle Platform(string number)
-	{
-		foreach (SObstacle platform in BLevelManager.instance.GetComponentsInChildren<SObstacle>())
-			if (platform.m_textmeshScore.text == number) return platform;
-		return null;
-	}
-
 	/// <summary>From the tutorial of a fresh install to the first platform of a run.</summary>
 	static void StartRun()
 	{
@@ -90,8 +83,8 @@ public class GameTests
 
 		Play.Commands("tap", "tap", "wait 1.5", "tap", "wait 1.5");
 		Assert.Equal(3, SCharacter.instance.m_currentScore);
-		Assert.True(Platform("3").m_hasLanded);
-		Assert.False(Platform("4").m_hasLanded);
+		Assert.True(Play.Platform("3").m_hasLanded);
+		Assert.False(Play.Platform("4").m_hasLanded);
 		Assert.True(OG.Datastore.db.currency > 0);
 		Assert.Equal(OG.Datastore.db.currency.ToString(), Text("Coins"));
 		Assert.Equal(OG.Datastore.db.currency, OG.Stats.db.totalCoinsEarned);
@@ -104,7 +97,7 @@ public class GameTests
 		Play.Game();
 		StartRun();
 		for (int i = 0; i < 8; i++) Play.Commands("tap", "wait 1.5");
-		Assert.Equal("UNLOCK", Platform("10").m_textmeshLabel.text);
+		Assert.Equal("UNLOCK", Play.Platform("10").m_textmeshLabel.text);
 		Assert.False(OG.Datastore.db.gameCharUnlocked[1]);
 
 		Play.Commands("tap", "wait 1.5");
@@ -151,7 +144,7 @@ public class GameTests
 		Assert.Equal(1, OG.Stats.db.numOfRetries);
 		Assert.Equal(SGAME_STATE.HOME, SCharacter.instance.m_eState);
 		Play.Commands("tap btn_play", "wait 1.5");
-		Assert.Equal("BEST SCORE", Platform("2").m_textmeshLabel.text);
+		Assert.Equal("BEST SCORE", Play.Platform("2").m_textmeshLabel.text);
 	}
 
 	[Fact]

@@ -75,14 +75,9 @@ public class RuleTests
 		Play.Commands("tap btn_play");
 		for (int platform = 2; platform <= 99; platform++) BLevelManager.instance.SpawnNext();
 		Driver.Wait(0.6f);
-		float before = Platform("99").transform.localPosition.y;
+		float before = Play.Platform("99").transform.localPosition.y;
 		BLevelManager.instance.SpawnNext();
 		Driver.Wait(0.6f);
-		Assert.Equal(8f, Platform("100").transform.localPosition.y - before, 3);
-	}
-
-	static SObstacle Platform(string number)
-	{
-		return BLevelManager.instance.GetComponentsInChildren<SObstacle>().First(p => p.m_textmeshScore.text == number);
+		Assert.Equal(8f, Play.Platform("100").transform.localPosition.y - before, 3);
 	}
 }

@@ -110,4 +110,10 @@ public static class Play
 	public static int Count(string text) { return Driver.Log.Count(line => line.Contains(text)); }
 
 	public static T Find<T>(string name) { return Driver.Find(name).GetComponent<T>(); }
+
+	/// <summary>The active platform that shows this number.</summary>
+	public static SObstacle Platform(string number)
+	{
+		return BLevelManager.instance.GetComponentsInChildren<SObstacle>().First(p => p.m_textmeshScore.text == number);
+	}
 }
