@@ -25,7 +25,7 @@ namespace UnityEngine
 		public static bool DevelopmentBuild = Environment.GetEnvironmentVariable("OG_DEV_BUILD") == "1";
 		public static bool Echo = true;
 		public static readonly List<string> Log = new List<string>();
-		public static int FrameCount { get; private set; }
+		static int FrameCount;
 
 		static readonly List<GameObject> s_objects = new List<GameObject>();
 		static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();

@@ -144,9 +144,8 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Vector3 localEulerAngles;
 
-		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
+		public Transform parent { get { return m_parent; } }
 		public Transform root { get { return m_parent == null ? this : m_parent.root; } }
-		public int childCount { get { return m_children.Count; } }
 		internal Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
 
 		/// <summary>Rotation is left out: only the scenery turns, and nothing hangs below it.</summary>

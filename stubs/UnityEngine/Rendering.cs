@@ -190,7 +190,6 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -199,11 +198,10 @@ namespace UnityEngine
 
 		internal bool Overlaps(BoxCollider2D other)
 		{
-			Vector3 a = Center(), b = other.Center(), ha = Half(), hb = other.Half();
+			Vector3 a = transform.position, b = other.transform.position, ha = Half(), hb = other.Half();
 			return Math.Abs(a.x - b.x) < ha.x + hb.x && Math.Abs(a.y - b.y) < ha.y + hb.y;
 		}
 
-		Vector3 Center() { return transform.position + Vector3.Scale(transform.lossyScale, offset); }
 		Vector3 Half() { Vector3 s = Vector3.Scale(transform.lossyScale, size); return new Vector3(Math.Abs(s.x) / 2, Math.Abs(s.y) / 2); }
 	}
 
