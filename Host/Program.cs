@@ -86,6 +86,9 @@ public static class Commands
 			case "install":
 				com.rentelor.DeepLink.Install(arg);
 				return;
+			case "banner":
+				com.mmedia.unity.MmediaAdPlugin.TapBanner();
+				break;
 			case "call":
 				Call(arg);
 				break;
@@ -93,7 +96,7 @@ public static class Commands
 				Console.Write(Driver.PrintScene());
 				return;
 			default:
-				Console.WriteLine("Unknown command. Commands: tap [NAME], wait SECONDS, pause, resume, alert INDEX, type TEXT, install PACKAGE, call CLASS.METHOD, screen");
+				Console.WriteLine("Unknown command. Commands: tap [NAME], wait SECONDS, pause, resume, alert INDEX, type TEXT, install PACKAGE, banner, call CLASS.METHOD, screen");
 				return;
 		}
 		Driver.Frame();

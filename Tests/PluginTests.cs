@@ -217,7 +217,7 @@ public class PluginTests
 	}
 
 	[Fact]
-	public void AdsShowTheBannerOnReceiveOneInterstitialPerIntervalAndRetryAfterAFailure()
+	public void AdsShowTheBannerOnReceivePauseOnItsTapOneInterstitialPerIntervalAndRetryAfterAFailure()
 	{
 		if (World.Elsewhere(this)) return;
 		Play.Sample("OGMmediaAdSample");
@@ -225,6 +225,16 @@ public class PluginTests
 		string log = Play.Log();
 		Assert.True(log.IndexOf("Mmedia banner loaded (hidden)") < log.IndexOf("OnReceiveAd() callback Received.")
 			&& log.IndexOf("OnReceiveAd() callback Received.") < log.IndexOf("Mmedia banner shown"));
+
+		Play.Commands("banner");
+		Assert.Equal(2, Play.Count("OGMmediaAdSample. <<<<<<<<-- OnBannerClickedLeavingApp()"));
+		Assert.EndsWith("- PAUSED ]", Play.Find<Text>("title").text);
+		Play.Commands("wait 1.5");
+		Assert.Contains("OGMmediaAdSample. <<<<<<<<-- OnBannerClickedReturningToApp()", Play.Log());
+		Assert.DoesNotContain("PAUSED", Play.Find<Text>("title").text);
+		Play.Commands("call OGMmediaAdSample.HideBannerAd", "banner", "wait 1.5");
+		Assert.Equal(2, Play.Count("OGMmediaAdSample. <<<<<<<<-- OnBannerClickedLeavingApp()"));
+		Assert.Equal(1, Play.Count("OGMmediaAdSample. <<<<<<<<-- OnBannerClickedReturningToApp()"));
 
 		Play.Commands("call OGMmediaAdSample.ShowInterstitialAd", "call OGMmediaAdSample.ShowInterstitialAd");
 		Assert.Equal(1, Play.Count("Mmedia interstitial shown"));

@@ -1,15 +1,16 @@
 // Stand-in for the device side of the Mmedia plugin (its Java object) and the ad network behind it: each
 // load or show is answered with the plugin's callback, sent to the "MmediaAdAgent" object on a later frame.
+// The person holding the phone can tap the banner while it is shown (TapBanner).
 using UnityEngine;
 
 namespace com.mmedia.unity
 {
 	public class MmediaAdPlugin
 	{
-		const int InterstitialShownFrames = 60;
+		const int AdScreenShownFrames = 60;
 		static MmediaAdPlugin s_instance;
 		string m_bannerApId, m_rectangleApId, m_interstitialApId;
-		bool m_interstitialCached;
+		bool m_interstitialCached, m_bannerLoaded, m_bannerShown;
 		int m_logLevel;
 
 		public static MmediaAdPlugin instance()
@@ -35,17 +36,33 @@ namespace com.mmedia.unity
 		public void loadBannerAd(int adType, int top, int left, bool hide) { LoadBanner(hide); }
 		public void refreshBannerAd() { LoadBanner(true); }
 		public void repositionBannerAd(int layout, int offsetX, int offsetY) { }
-		public void destroyBannerAd() { Driver.Print("Device", "Mmedia banner destroyed"); }
+		public void destroyBannerAd() { m_bannerLoaded = false; Driver.Print("Device", "Mmedia banner destroyed"); }
 
 		void LoadBanner(bool hide)
 		{
 			if (string.IsNullOrEmpty(m_bannerApId)) { Send("onFailedToReceiveAd", "No banner apId set"); return; }
 			Driver.Print("Device", "Mmedia banner loaded" + (hide ? " (hidden)" : ""));
+			m_bannerLoaded = true;
+			m_bannerShown = !hide;
 			Send("onReceiveAd", "");
 		}
 
-		public void showBannerAd() { Driver.Print("Device", "Mmedia banner shown"); Send("onAdShown", ""); }
-		public void hideBannerAd() { Driver.Print("Device", "Mmedia banner hidden"); Send("onAdHidden", ""); }
+		public void showBannerAd() { m_bannerShown = true; Driver.Print("Device", "Mmedia banner shown"); Send("onAdShown", ""); }
+		public void hideBannerAd() { m_bannerShown = false; Driver.Print("Device", "Mmedia banner hidden"); Send("onAdHidden", ""); }
+
+		/// <summary>The player taps the banner: the ad's screen opens and the app is left; the player comes back a second later.</summary>
+		public static void TapBanner()
+		{
+			if (s_instance == null || !s_instance.m_bannerLoaded || !s_instance.m_bannerShown)
+			{
+				Driver.Print("Device", "No banner ad is shown to tap");
+				return;
+			}
+			Driver.Print("Device", "Mmedia banner tapped");
+			Send("onPresentScreen", "");
+			Send("onLeaveApplication", "");
+			Driver.UnitySendMessage("MmediaAdAgent", "onDismissScreen", "", AdScreenShownFrames);
+		}
 
 		public void loadInterstitialAd(bool hide)
 		{
@@ -60,7 +77,7 @@ namespace com.mmedia.unity
 			m_interstitialCached = false;
 			Driver.Print("Device", "Mmedia interstitial shown");
 			Send("onPresentScreenInterstitial", "");
-			Driver.UnitySendMessage("MmediaAdAgent", "onDismissScreenInterstitial", "", InterstitialShownFrames);
+			Driver.UnitySendMessage("MmediaAdAgent", "onDismissScreenInterstitial", "", AdScreenShownFrames);
 		}
 
 		static void Send(string method, string message) { Driver.UnitySendMessage("MmediaAdAgent", method, message); }

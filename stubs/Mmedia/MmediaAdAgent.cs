@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class MmediaAdAgent : MonoBehaviour
 {
-#pragma warning disable CS0067 // raised when a banner is tapped or a prestitial shows, which nothing here does
+#pragma warning disable CS0067 // raised when an interstitial leaves the app or a prestitial shows, which nothing here does
 	public static event Action OnReceiveAd, OnPresentScreen, OnDismissScreen, OnLeaveApplication;
 	public static event Action OnReceiveAdInterstitial, OnPresentScreenInterstitial, OnDismissScreenInterstitial, OnLeaveApplicationInterstitial;
 	public static event Action OnReceiveAdPrestitial, OnPresentScreenPrestitial, OnDismissScreenPrestitial, OnLeaveApplicationPrestitial;
@@ -15,6 +15,9 @@ public class MmediaAdAgent : MonoBehaviour
 
 	void onReceiveAd(string message) { OnReceiveAd?.Invoke(); }
 	void onFailedToReceiveAd(string error) { OnFailedToReceiveAd?.Invoke(error); }
+	void onPresentScreen(string message) { OnPresentScreen?.Invoke(); }
+	void onDismissScreen(string message) { OnDismissScreen?.Invoke(); }
+	void onLeaveApplication(string message) { OnLeaveApplication?.Invoke(); }
 	void onReceiveAdInterstitial(string message) { OnReceiveAdInterstitial?.Invoke(); }
 	void onFailedToReceiveAdInterstitial(string error) { OnFailedToReceiveAdInterstitial?.Invoke(error); }
 	void onPresentScreenInterstitial(string message) { OnPresentScreenInterstitial?.Invoke(); }
