@@ -26,12 +26,14 @@ public static class Scenes
 		Root("GameMgr").AddComponent<GameMgr>();
 		Root("OAudioMgr").AddComponent<OAudioMgr>().m_audioBGM = Clip("bgm");
 
-		// The camera shows 6.4 units above and below its centre; the death zone is its bottom edge.
+		// The camera shows 6.4 units above and below its centre; the death zone is its bottom edge. The
+		// character stands at least a unit below the centre and every hop rises past it, so the obstacle
+		// sweeps across that band, a unit above the centre.
 		GameObject camera = Root("Main Camera", 0, 4.2f, -10);
 		camera.AddComponent<Camera>().orthographicSize = 6.4f;
 		camera.AddComponent<FJGradualColorCameraChanger>();
 		Box(Child("DeathZone", camera, 0, -6.4f), "ObstacleDie", 10, 1, false);
-		GameObject obstacle = Child("Obstacle", camera, 0, 5.5f);
+		GameObject obstacle = Child("Obstacle", camera, 0, 1);
 		Art(obstacle, "obstacle");
 		Box(obstacle, "ObstacleDie", 1, 1, false);
 		ObstacleMover mover = obstacle.AddComponent<ObstacleMover>();

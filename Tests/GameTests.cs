@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -12,6 +13,20 @@ public class GameTests
 	static void StartRun()
 	{
 		Play.Commands("tap btn_play", "tap btn_play", "wait 1.5");
+	}
+
+	/// <summary>Runs frames until the moving obstacle heads out past x 1.5 or -1.5, where a hop clears it.</summary>
+	static void WaitForAnEdge()
+	{
+		ObstacleMover obstacle = Play.Find<ObstacleMover>("Obstacle");
+		while (Math.Abs(obstacle.transform.localPosition.x) < 1.5f || Math.Sign(obstacle.transform.localPosition.x) != obstacle.m_currentDirection)
+			Driver.Frame();
+	}
+
+	static void Hop()
+	{
+		WaitForAnEdge();
+		Play.Commands("tap", "wait 1.5");
 	}
 
 	[Fact]
@@ -81,7 +96,9 @@ public class GameTests
 		Assert.Equal(1, SCharacter.instance.m_currentScore);
 		Assert.Equal(SGAME_STATE.IDLE, SCharacter.instance.m_eState);
 
-		Play.Commands("tap", "tap", "wait 1.5", "tap", "wait 1.5");
+		WaitForAnEdge();
+		Play.Commands("tap", "tap", "wait 1.5");
+		Hop();
 		Assert.Equal(3, SCharacter.instance.m_currentScore);
 		Assert.True(Play.Platform("3").m_hasLanded);
 		Assert.False(Play.Platform("4").m_hasLanded);
@@ -96,11 +113,11 @@ public class GameTests
 		if (World.Elsewhere(this)) return;
 		Play.Game();
 		StartRun();
-		for (int i = 0; i < 8; i++) Play.Commands("tap", "wait 1.5");
+		for (int i = 0; i < 8; i++) Hop();
 		Assert.Equal("UNLOCK", Play.Platform("10").m_textmeshLabel.text);
 		Assert.False(OG.Datastore.db.gameCharUnlocked[1]);
 
-		Play.Commands("tap", "wait 1.5");
+		Hop();
 		Assert.Equal(10, SCharacter.instance.m_currentScore);
 		Assert.True(OG.Datastore.db.gameCharUnlocked[1]);
 		Assert.Equal(1, OG.Stats.db.totalCharactersRewarded);
@@ -113,10 +130,11 @@ public class GameTests
 		if (World.Elsewhere(this)) return;
 		Play.Game();
 		StartRun();
-		Driver.Find("Obstacle").transform.position = SCharacter.instance.transform.position;
-		Driver.Frame();
+		while (Math.Abs(Driver.Find("Obstacle").transform.localPosition.x) > 0.2f) Driver.Frame();
+		Play.Commands("tap", "wait 1");
 
 		Assert.Equal(SGAME_STATE.DIE, SCharacter.instance.m_eState);
+		Assert.Equal("Char1_die", Play.Find<SpriteRenderer>("Character").sprite.name);
 		Assert.NotNull(Driver.Find("SResultsPopup"));
 	}
 
@@ -126,7 +144,8 @@ public class GameTests
 		if (World.Elsewhere(this)) return;
 		Play.Game();
 		StartRun();
-		Play.Commands("tap", "wait 1.5", "wait 25");
+		Hop();
+		Play.Commands("wait 25");
 
 		Assert.NotNull(Driver.Find("SResultsPopup"));
 		Assert.Equal("2", Text("Score"));
