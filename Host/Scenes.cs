@@ -90,7 +90,7 @@ public static class Scenes
 		Image(Child("Guide", tutorial, 0, 100), "tutorial");
 		GameButton("btn_play", tutorial, 0, -400);
 
-		HomePopup();
+		player.m_homePopup = HomePopup();
 		GameObject about = Root("SAboutPopup");
 		about.AddComponent<SAboutPopup>();
 		Label("Credits", about, 0, 200, OGConstant.AppDisplayName + " v" + OGConstant.AppVersion);
@@ -100,7 +100,7 @@ public static class Scenes
 		Activate();
 	}
 
-	static void HomePopup()
+	static SHomePopup HomePopup()
 	{
 		GameObject home = Root("SHomePopup");
 		SHomePopup popup = home.AddComponent<SHomePopup>();
@@ -116,6 +116,7 @@ public static class Scenes
 			popup.m_listImages.Add(GameButton(button.Item1, home, button.Item2, button.Item3).GetComponent<Image>());
 		popup.m_sfxButton = popup.m_listImages[4];
 		popup.m_sfxButton.sprite = popup.m_textureSFXOn;
+		return popup;
 	}
 
 	static void ResultsPopup()

@@ -158,12 +158,14 @@ public class GameTests
 		Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png[16..24]);
 		Assert.Contains("Share sheet: \"One lucky owl! I just scored 2 points in Owl Can't Sleep!\nhttp://share.example/link\"", Play.Log());
 
-		Play.Commands("tap btn_replay");
+		Play.Commands("tap btn_replay", "wait 1");
 		Assert.NotNull(Driver.Find("SHomePopup"));
 		Assert.Equal(1, OG.Stats.db.numOfRetries);
 		Assert.Equal(SGAME_STATE.HOME, SCharacter.instance.m_eState);
+		Assert.All(Play.Find<SHomePopup>("SHomePopup").m_listImages, image => Assert.Equal(1, image.color.a));
 		Play.Commands("tap btn_play", "wait 1.5");
 		Assert.Equal("BEST SCORE", Play.Platform("2").m_textmeshLabel.text);
+		Assert.All(Play.Find<SHomePopup>("SHomePopup").m_listImages, image => Assert.Equal(0, image.color.a));
 	}
 
 	[Fact]

@@ -27,6 +27,7 @@ public class SCharacter : MonoBehaviour
 	public Color m_colorPlatformText;
 	public Text m_textCurrency;
 	public Text m_textBestScore;
+	public SHomePopup m_homePopup;
 
 	private Vector3 m_startPosition;
 	private Vector3 m_poleStartPosition;
@@ -77,6 +78,7 @@ public class SCharacter : MonoBehaviour
 	{
 		m_currentScore = 0;
 		m_currentPreviousScore = OG.Stats.db.secondLastHighscore;
+		m_homePopup.m_willDisappear = true;
 	}
 
 	// Hops onto the first platform that the level reset placed
@@ -140,6 +142,10 @@ public class SCharacter : MonoBehaviour
 		m_currentPlatform = null;
 		m_currentScore = 0;
 		m_eState = SGAME_STATE.HOME;
+
+		// Home fades back in from nothing; the next play fades it out again
+		m_homePopup.m_willDisappear = false;
+		m_homePopup.m_currentAlpha = 0;
 	}
 
 	public void SetCharacter(int index, bool save)
