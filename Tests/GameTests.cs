@@ -156,7 +156,7 @@ public class GameTests
 		Play.Commands("tap btn_share", "wait 1");
 		byte[] png = File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "Screenshot.png"));
 		Assert.Equal(new byte[] { 0, 0, 2, 208, 0, 0, 5, 0 }, png[16..24]);
-		Assert.Contains("Share sheet: \"One lucky owl! I just scored 2 points in Owl Can't Sleep!\nhttp://share.example/link\"", Play.Log());
+		Assert.Contains("Share sheet: \"" + string.Format(OGConstant.OGNativeShareMessage, 2) + "\n" + OGConstant.OGNativeShareUrl + "\"", Play.Log());
 
 		Play.Commands("tap btn_replay", "wait 1");
 		Assert.NotNull(Driver.Find("SHomePopup"));
