@@ -253,14 +253,14 @@ public class GameTests
 		background.ChangeColor(new Color(0, 0, 0, 1), 1);
 		Driver.Wait(2);
 		Color faded = Play.Find<SpriteRenderer>("Background").color;
-		Assert.InRange(faded.r, 0.45f, 0.55f);
+		Assert.Equal(0f, faded.r, 3);
 		background.Reset(new Color(0, 0, 1, 1));
 		Assert.Equal(new Color(0, 0, 1, 1), Play.Find<SpriteRenderer>("Background").color);
 
 		FJGradualColorCameraChanger sky = Play.Find<FJGradualColorCameraChanger>("Main Camera");
 		sky.ChangeColor(new Color(1, 1, 1, 1), 2);
 		Driver.Wait(2);
-		Assert.InRange(Play.Find<Camera>("Main Camera").backgroundColor.g, 0.95f, 1.05f);
+		Assert.Equal(1f, Play.Find<Camera>("Main Camera").backgroundColor.g, 3);
 		sky.Reset(new Color(0, 0, 0, 1));
 		Assert.Equal(new Color(0, 0, 0, 1), Play.Find<Camera>("Main Camera").backgroundColor);
 	}

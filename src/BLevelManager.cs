@@ -313,7 +313,7 @@ public class BLevelManager : MonoBehaviour {
 			LeanTween.cancel (obs);
 			obsScript.m_hasLanded = false;
 
-            if (m_currentIndex > 2 && (m_currentIndex % 15 == 0))
+            if (m_currentIndex + 1 > 2 && ((m_currentIndex + 1) % 15 == 0))
             {
                 obsScript.m_spriteCharacter.gameObject.SetActive(true);
             }
@@ -335,9 +335,7 @@ public class BLevelManager : MonoBehaviour {
 				obsScript.m_objectBest.SetActive(true);
 				obsScript.m_textmeshLabel.text = "BEST SCORE";
 				
-			}
-			
-			if(m_currentIndex > 2 && (m_currentIndex % 15 == 0)) {
+			} else if(m_currentIndex > 2 && (m_currentIndex % 15 == 0)) {
 				obsScript.m_objectBest.SetActive(false);
 				obsScript.m_textmeshLabel.text = "UNLOCK";
 			} else {

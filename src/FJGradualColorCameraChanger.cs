@@ -15,13 +15,12 @@ public class FJGradualColorCameraChanger : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Each step moves every channel by duration/2 × deltaTime, so a longer duration fades faster.
-	/// With duration 2, a channel moves 1 per second.
+	/// Each step moves every channel by deltaTime / duration, so a channel crosses the whole 0-1
+	/// range in the duration. With duration 2, a channel moves 0.5 per second.
 	/// </summary>
 	void FixedUpdate () {
 
-		// ChangeColor sets the timer to 1, so fading runs for about one second of deltaTime and
-		// may stop before reaching the target.
+		// ChangeColor sets the timer to the duration, so fading runs for that long.
 		if(m_currentTimer > 0 && m_cameraToTint.backgroundColor != m_targetColor) {
 
 			float currentR = m_cameraToTint.backgroundColor.r;
@@ -31,9 +30,9 @@ public class FJGradualColorCameraChanger : MonoBehaviour {
 
 
 
-			float diff = (m_currentDuration / 2) * Time.deltaTime;
+			float diff = Time.deltaTime / m_currentDuration;
 
-			if(Mathf.Approximately(currentR, m_targetColor.r) == true) {
+			if(Mathf.Abs(currentR - m_targetColor.r) <= diff) {
 				currentR = m_targetColor.r;
 			} else if(currentR > m_targetColor.r) {
 				currentR -= diff;
@@ -41,7 +40,7 @@ public class FJGradualColorCameraChanger : MonoBehaviour {
 				currentR += diff;
 			}
 
-			if(Mathf.Approximately(currentG, m_targetColor.g) == true) {
+			if(Mathf.Abs(currentG - m_targetColor.g) <= diff) {
 				currentG = m_targetColor.g;
 			} else if(currentG > m_targetColor.g) {
 				currentG -= diff;
@@ -49,7 +48,7 @@ public class FJGradualColorCameraChanger : MonoBehaviour {
 				currentG += diff;
 			}
 
-			if(Mathf.Approximately(currentB, m_targetColor.b) == true) {
+			if(Mathf.Abs(currentB - m_targetColor.b) <= diff) {
 				currentB = m_targetColor.b;
 			} else if(currentB > m_targetColor.b) {
 				currentB -= diff;
@@ -80,6 +79,6 @@ public class FJGradualColorCameraChanger : MonoBehaviour {
 	public void ChangeColor(Color targetColor, float duration) {
 		m_targetColor = targetColor;
 		m_currentDuration = duration;
-		m_currentTimer = 1f;
+		m_currentTimer = duration;
 	}
 }

@@ -22,12 +22,12 @@ public class FJGradualColorChanger : MonoBehaviour {
 
 			float newColorA = m_spriteToTint.color.a;
 
-			// With duration 1 and a 0.02 s step, each channel moves 0.01 per step, so larger
-			// durations move faster.
-			float delta = m_currentDuration / 2.0f * Time.deltaTime;
+			// A channel crosses the whole 0-1 range in the duration: with duration 1 and a 0.02 s
+			// step, each channel moves 0.02 per step.
+			float delta = Time.deltaTime / m_currentDuration;
 
-			// Snapping within float tolerance lets the colour comparison end the fade.
-			if (Mathf.Approximately(newColorR, m_targetColor.r))
+			// Snapping within one step lets the colour comparison end the fade.
+			if (Mathf.Abs(newColorR - m_targetColor.r) <= delta)
 			{
 				newColorR = m_targetColor.r;
 			}
@@ -40,7 +40,7 @@ public class FJGradualColorChanger : MonoBehaviour {
 				newColorR += delta;
 			}
 
-			if (Mathf.Approximately(newColorG, m_targetColor.g))
+			if (Mathf.Abs(newColorG - m_targetColor.g) <= delta)
 			{
 				newColorG = m_targetColor.g;
 			}
@@ -53,7 +53,7 @@ public class FJGradualColorChanger : MonoBehaviour {
 				newColorG += delta;
 			}
 
-			if (Mathf.Approximately(newColorB, m_targetColor.b))
+			if (Mathf.Abs(newColorB - m_targetColor.b) <= delta)
 			{
 				newColorB = m_targetColor.b;
 			}
@@ -89,8 +89,7 @@ public class FJGradualColorChanger : MonoBehaviour {
 	{
 		m_targetColor = targetColor;
 		m_currentDuration = duration;
-		// Fades last about one second whatever the duration, since the timer drops by deltaTime
-		// each tick.
-		m_currentTimer = 1.0f;
+		// The timer drops by deltaTime each tick, so the fade lasts the duration.
+		m_currentTimer = duration;
 	}
 }

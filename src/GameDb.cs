@@ -31,9 +31,9 @@ public class GameDb
 
                 default:
                     {
-                        // An unknown version jumps straight to the app version; the increment
-                        // after it then leaves it one higher.
-                        OG.Datastore.db.dbDsVersion = OGConstant.OGDatastoreAppDsVersion;
+                        // An unknown version jumps to one below the app version; the increment
+                        // after it then leaves it at the app version.
+                        OG.Datastore.db.dbDsVersion = OGConstant.OGDatastoreAppDsVersion - 1;
                         break;
                     }
             } 

@@ -22,10 +22,10 @@ public class PhysicalDragThreshold : MonoBehaviour
 
     private void SetDragThreshold()
     {
-        if (eventSystem != null)
+        // A dpi of 0 means the density is unknown, and the event system keeps its own threshold.
+        if (eventSystem != null && Screen.dpi > 0)
         {
-            // Centimetres to pixels: 0.5 cm at 320 dpi gives 62.99, truncated to 62. A dpi of 0
-            // gives 0.
+            // Centimetres to pixels: 0.5 cm at 320 dpi gives 62.99, truncated to 62.
             eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
         }
     }

@@ -317,12 +317,12 @@ public class SShopPopup : OGPopupScene
 	void AnimateSuccess ()
 	{
 		m_imageIcon.overrideSprite = m_spriteIdle;
-		LeanTween.delayedCall(0.5f, AnimateSuccessRoutine);
+		LeanTween.delayedCall(gameObject, 0.5f, AnimateSuccessRoutine);
 	}
 
 	void AnimateSuccessRoutine()
 	{
 		m_imageIcon.overrideSprite = m_spriteFly;
-		LeanTween.delayedCall(0.5f, AnimateSuccess);
+		LeanTween.delayedCall(gameObject, 0.5f, AnimateSuccess);
 	}
 }

@@ -75,7 +75,13 @@ public class LeanTween : MonoBehaviour
 
 	public static LTDescr delayedCall(float delayTime, Action callback)
 	{
-		return Add(null, delayTime, r => { }).setOnComplete(callback);
+		return delayedCall(null, delayTime, callback);
+	}
+
+	/// <summary>A delayed call that cancel(gameObject) drops.</summary>
+	public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+	{
+		return Add(gameObject, delayTime, r => { }).setOnComplete(callback);
 	}
 
 	/// <summary>Drops the object's tweens with their completion calls.</summary>

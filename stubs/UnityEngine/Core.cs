@@ -92,7 +92,7 @@ namespace UnityEngine
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-		public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8); }
+		public static float Abs(float f) { return Math.Abs(f); }
 	}
 
 	public static class Random
