@@ -129,7 +129,7 @@ public class PluginTests
 	{
 		if (World.Elsewhere(this)) return;
 		Play.Sample("OGCrossSellSample");
-		Play.Commands("call OGCrossSellSample.InitCrossSellButtonClicked", "wait 1");
+		Play.Commands("call OGCrossSellSample.InitCrossSellButtonClicked", "call OGCrossSellSample.InitCrossSellButtonClicked", "wait 1");
 		Assert.Equal(3, Directory.GetFiles(DataFile("CrossSell"), "*.png").Length);
 
 		Play.Commands("call OGCrossSellSample.ShowAdButtonClicked", "call OGCrossSellSample.ShowAdButtonClicked");
@@ -168,6 +168,30 @@ public class PluginTests
 
 		Play.Commands("call OGCrossSell.GenerateSampleCrossSellConfig");
 		Assert.Contains("sample xml:\n<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<OGCrossSellConfig>", Play.Log());
+	}
+
+	[Fact]
+	public void CrossSellReleaseStartDownloadsTheImagesPastAnAppWithoutOne()
+	{
+		if (World.Elsewhere(this)) return;
+		Play.Sample("OGCrossSellSample");
+		Driver.DevelopmentBuild = false;
+		Directory.CreateDirectory(DataFile("CrossSell"));
+		File.WriteAllText(DataFile("CrossSell", "OGCrossSellConfig.xml"), File.ReadAllText(Path.Combine(World.ServerData, "live", "cross_sell.xml"))
+			.Replace("http://cdn.example/OGCrossSell/portrait_riskyrider.png", ""));
+		Play.Commands("call OGCrossSellSample.InitCrossSellButtonClicked", "wait 1");
+		Assert.Equal(new[] { "portrait_eskimo.png", "portrait_unicycle.png" },
+			Directory.GetFiles(DataFile("CrossSell"), "*.png").Select(Path.GetFileName).OrderBy(f => f).ToArray());
+	}
+
+	[Fact]
+	public void CrossSellShowsNoAdWhileTheRemoteConfigIsNotLoaded()
+	{
+		if (World.Elsewhere(this)) return;
+		Play.Sample("OGDatastoreSample");
+		Play.Commands("call OGDatastoreSample.InitDatastore");
+		OGCrossSell.Instance.Init("samplesku", "http://sample-backend.example", OGCrossSell.EnvironmentLive, 0);
+		Assert.False(OGCrossSell.Instance.ShowFullAdIfLongerThan(0));
 	}
 
 	[Fact]
@@ -210,10 +234,12 @@ public class PluginTests
 		Assert.Contains("Rate Us 5★ and get 20 FREE coins instantly!", Play.Log());
 		Play.Commands("alert 0", "call OGRateUsSampleScript.ResultScreen__OnEnter");
 		Assert.Contains("(1 time) :: Too Early to prompt.", Play.Log());
+		Assert.Equal(0, OGDatastore.Instance.db.currency);
 
 		Play.Commands("wait 900", "call OGRateUsSampleScript.ResultScreen__OnEnter", "alert 1", "wait 1", "call OGRateUsSampleScript.ResultScreen__OnEnter");
 		Assert.Equal(2, Play.Count("Alert: One Time Offer"));
 		Assert.Contains("Reason: [ User has received incent reward before. ]", Play.Log());
+		Assert.Equal(20, OGDatastore.Instance.db.currency);
 	}
 
 	[Fact]
@@ -265,6 +291,10 @@ public class PluginTests
 		Play.Commands("call OGNativeHelperSample.ShowAlertButtonClicked", "alert 1", "wait 1", "call OGNativeHelperSample.ShowAlertButtonClicked", "alert x", "wait 1");
 		Assert.Equal(1, Play.Count("OnAlertDismissed callback received"));
 		Assert.Contains("buttonIndex=1", Play.Log());
+		int second = -1;
+		OGNativeAlert.Instance.ShowAlert("First", "msg", "OK", i => OGNativeAlert.Instance.ShowAlert("Second", "msg", "OK", j => second = j));
+		Play.Commands("alert 0", "wait 0.5", "alert 0", "wait 0.5");
+		Assert.Equal(0, second);
 
 		Play.Commands("call OGNativeHelperSample.DetectAppButtonClicked");
 		Assert.Equal("Game Detected: [ No ]", Play.Find<Text>("detectAppButton").text);

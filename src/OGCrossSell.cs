@@ -125,7 +125,9 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
 
             initCompleted = false;
 
-            prefab = Singleton<OGTechMgr>.Instance.InstantiatePrefab("OGCrossSellAdPrefab");
+            // The ad prefab of an earlier Init is kept, so a repeat call does not add another.
+            if (prefab == null)
+                prefab = Singleton<OGTechMgr>.Instance.InstantiatePrefab("OGCrossSellAdPrefab");
             prefab.SetActive(true);
 
             prefabController = prefab.gameObject.GetComponentInChildren<OGCrossSellPrefabController>();
@@ -355,6 +357,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
         catch (Exception e)
         {
             Debug.LogError("[OGCrossSell] Exception caught: " + e.ToString());
+            showAd = false;
         }
 
         return showAd;
@@ -486,7 +489,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
                 default:
                     {
                         //unhandled upgrade code
-                        db.dbCrossSellDsVersion = AppCrossSellDsVersion;
+                        db.dbCrossSellDsVersion = AppCrossSellDsVersion - 1;
                         break;
                     }
             }
@@ -924,13 +927,13 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
             if (imageUrl == null || imageUrl.Length == 0)
             {
                 Debug.LogWarningFormat("[OGCrossSell] :: DownloadAdImagesIfNeeded() - imageUrl of [ {0} ] is empty in config.\nVerify OGServer cross sell config.", app.appConfig.sku);
-                yield break;
+                continue;
             }
 
             if (imageHash == null || imageHash.Length == 0)
             {
                 Debug.LogWarningFormat("[OGCrossSell] :: DownloadAdImagesIfNeeded() - imageHash of [ {0} ] is empty in config.\nVerify OGServer cross sell config.", app.appConfig.sku);
-                yield break;
+                continue;
             }
 
             // A download happens only when the stored hash differs from the config hash. Changing
@@ -956,7 +959,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
                             if (!string.IsNullOrEmpty(www.error))
                             {
                                 Debug.LogWarning("[OGCrossSell] :: DownloadAdImagesIfNeeded() - www.error = " + www.error);
-                                yield break;
+                                continue;
                             }
 
                             // The file is named after the last segment of the URL inside the

@@ -41,12 +41,15 @@ public class OGCrossSellSample : MonoBehaviour
                           Debug.isDebugBuild ? 0 : Singleton<OGRemote__Mock>.Instance.config.OGCrossSellDownloadConfigOnlyAfterXHours,
                           true);
 
-        // Callbacks for CrossSell events
+        // Callbacks for CrossSell events; each is removed first, so pressing the init button again
+        // does not add it twice.
+        OG.CrossSell.onAdPopupDelegate -= OnCrossSellAdPopup;
         OG.CrossSell.onAdPopupDelegate += OnCrossSellAdPopup;
-        // Each call to OGRoot__Awake adds these handlers again, so pressing the init button twice
-        // makes every event fire twice.
+        OG.CrossSell.onCrossButtonClickedDelegate -= OnCrossSellCrossButtonClicked;
         OG.CrossSell.onCrossButtonClickedDelegate += OnCrossSellCrossButtonClicked;
+        OG.CrossSell.onTickButtonClickedDelegate -= OnCrossSellTickButtonClicked;
         OG.CrossSell.onTickButtonClickedDelegate += OnCrossSellTickButtonClicked;
+        OG.CrossSell.onAppInstalledDelegate -= OnCrossSellAppInstalled;
         OG.CrossSell.onAppInstalledDelegate += OnCrossSellAppInstalled;
     }
 

@@ -59,9 +59,9 @@ public class OGDatastoreSample : MonoBehaviour
             i = OG.datastore.db.dbDsVersion;
 
             // A fresh db (version 0) just moves up one step; any other version jumps to the
-            // current value.
+            // current value with the increment below.
             if (i != 0) { // "from" dbDsVersion
-                OG.datastore.db.dbDsVersion = OGConstant.AppDsVersion;
+                OG.datastore.db.dbDsVersion = OGConstant.AppDsVersion - 1;
             }
 
             // Remember to increment for each patch so to avoid infinite loops

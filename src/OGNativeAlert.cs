@@ -70,14 +70,16 @@ public class OGNativeAlert : Singleton<OGNativeAlert>, IOGNativeAlert
     // A callback on Unity main thread will ensure Unity functions will work properly
     private IEnumerator PerformAlertDismissedCallBack(int buttonIndex)
     {
-        // The callback is cleared after one use, so a repeated dismissal message does nothing.
-        if (onAlertDismissedDelegate != null)
+        // The callback is taken and cleared before the wait, so a repeated dismissal message does
+        // nothing, and one that the callback sets for a new alert is kept.
+        OnAlertDismissedDelegate callback = onAlertDismissedDelegate;
+        onAlertDismissedDelegate = null;
+        if (callback != null)
         {
             // On some devices, alert dismiss callback comes before even it finishes closing,
             // wait some time to callback would be a simple solution
             yield return new WaitForSeconds(0.2f);
-            onAlertDismissedDelegate(buttonIndex);
-            onAlertDismissedDelegate = null;
+            callback(buttonIndex);
         }
         yield return null;
     }

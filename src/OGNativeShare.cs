@@ -13,8 +13,9 @@ public class OGNativeShare : Singleton<OGNativeShare>, IOGNativeShare
     private static AndroidJavaObject jo;
     /// <summary>
     /// Shared by the take and share paths, so "last screenshot" means the last file written here.
+    /// Read on use, since Unity refuses the data path in a component's field initializer.
     /// </summary>
-    private readonly string screenshotFilePath = Application.persistentDataPath + "/Screenshot.png";
+    private string screenshotFilePath { get { return Application.persistentDataPath + "/Screenshot.png"; } }
     #endregion
 
     #region OGNativeShare

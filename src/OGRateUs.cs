@@ -189,6 +189,7 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
 		// Counted when shown rather than when accepted, so declining still uses up one of the
 		// maxNumOfFeedbackPrompt showings.
 		db.numOfFeedbackPrompt++;
+		Singleton<OGDatastore>.Instance.SaveModelToDisk<OGRateUsDb> ();
 		Singleton<OGNativeAlert>.Instance.ShowAlert (
 			"Help us improve?", 
 			"Is there anything we can do to make this game more fun?", 
@@ -382,7 +383,7 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
                 case 0:
                     break;
                 default:
-                    dsiRef.OGRateUsDbDsVersion = 1;
+                    dsiRef.OGRateUsDbDsVersion = OGRateUsAppDsVersion - 1;
                     break;
             }
         }
@@ -402,6 +403,7 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
 		db.numOfFeedback++;
 		db.comments = comment;
 		db.numOfPendingFeedbacksToServer++;
+		Singleton<OGDatastore>.Instance.SaveModelToDisk<OGRateUsDb> ();
 		StartCoroutine (SendPendingFeedbackCoroutine ());
 	}
 
@@ -454,16 +456,17 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
 			form.headers [ "Content-Type" ] = "text/plain; charset=utf-8" ;
 			using (WWW www = new WWW (url, form.data, form.headers)) {
 				yield return www;
-				isPerformingPost = false;
 
 				if (! string.IsNullOrEmpty (www.error)) {
 					Debug.LogWarning ("[OGRateUs] SendPendingFeedbackCoroutine - www.error = " + www.error);
+					isPerformingPost = false;
 					yield break;
 				}
 
 				// Subtracts the snapshot instead of setting zero. For example, with 2 pending when
 				// the post starts and 1 added meanwhile, 1 remains afterwards.
 				db.numOfPendingFeedbacksToServer -= numOfFeedbacks;
+				Singleton<OGDatastore>.Instance.SaveModelToDisk<OGRateUsDb> ();
 
 				if (m_logEnabled) {
 					Debug.Log ("[OGRateUs] PostFeedbackToOGServer () :: Post feedback to OGSERVER ... SUCCESS [ DONE ], Server Response: [" + www.text + "]");

@@ -128,9 +128,12 @@ public class OGRateUsSampleScript : MonoBehaviour {
 				eventValue: Singleton<OGStats>.Instance.AppTimeInSeconds);
 		}
 
-		// reward
+		// reward, for a Yes to the incent offer only, added to the player's coins
 		int reward = 0;
-		reward += Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentCoins;
+		if (isYes && isIncent) {
+			reward += Singleton<OGRateUsSampleScript.OGRemote__Mock>.Instance.config.OGRateUsIncentCoins;
+			Singleton<OGDatastore>.Instance.db.currency += reward;
+		}
 	}
 
     /// <summary>

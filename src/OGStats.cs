@@ -55,8 +55,8 @@ public class OGStats : Singleton<OGStats>, IOGStats
 
 		// Whole UTC days since first activity, e.g. first active on day 1 and today day 4 gives 3.
 		_db.numOfDaysInstalled = (DateTime.UtcNow.Date - _db.dateTimeFirstActive.Date).Days;
-		if (_db.numOfDaysActive < 0) {
-			_db.numOfDaysActive = 0;
+		if (_db.numOfDaysInstalled < 0) {
+			_db.numOfDaysInstalled = 0;
 		}
 		
 		// Counts a new active day at most once per UTC date, however many times Init runs that
