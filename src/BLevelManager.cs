@@ -93,24 +93,24 @@ public class BLevelManager : MonoBehaviour {
 		// index/50, capped at 8. For example, index 49 gives 7.48.
 		if (m_currentIndex > 2 && (m_currentIndex + 1) % 5 == 0) {
 			
-            float byPass = m_currentIndex / 50.0f;
+            float extraHeight = m_currentIndex / 50.0f;
 
-			if(byPass >= 1.5f) {
-				byPass = 1.5f;
+			if(extraHeight >= 1.5f) {
+				extraHeight = 1.5f;
 			}
 
-			m_currentHeight += DIFFICULTY_9_TOP + 1.0f + byPass;
+			m_currentHeight += DIFFICULTY_9_TOP + 1.0f + extraHeight;
 			
-			byPass = m_currentIndex / 100.0f;
+			extraHeight = m_currentIndex / 100.0f;
 			
-			if(byPass >= 1.0f) {
-				byPass = 1.0f;
+			if(extraHeight >= 1.0f) {
+				extraHeight = 1.0f;
 			}
             
 			// The camera offset is 3.3 up to index 50. After that it is 3.3 + min(index/100, 1),
 			// so index 74 gives 4.04.
 			if(m_currentIndex > 50) {
-				cameraHeight = DIFFICULTY_9_BOTTOM + 0.5f + byPass;
+				cameraHeight = DIFFICULTY_9_BOTTOM + 0.5f + extraHeight;
 			} else {
 				cameraHeight = DIFFICULTY_9_BOTTOM + 0.5f;
 			}
@@ -258,13 +258,13 @@ public class BLevelManager : MonoBehaviour {
 
 		// The tier is floor(index/10) capped at 2: indexes 0-9 give 0, 10-19 give 1, and 20 and up
 		// give 2. UpdateSprite then sets the value to tier + 1.
-		int randomInt = Mathf.FloorToInt(m_currentIndex / 10.0f);
-        if (randomInt >= 2)
-            randomInt = 2;
+		int tier = Mathf.FloorToInt(m_currentIndex / 10.0f);
+        if (tier >= 2)
+            tier = 2;
 
 		CharacterCurrency charCur = m_objectCandy.GetComponent<CharacterCurrency> ();
-		charCur.m_currentValue = randomInt;
-		charCur.UpdateSprite (randomInt);
+		charCur.m_currentValue = tier;
+		charCur.UpdateSprite (tier);
 
 		SCharacter.instance.m_eState = SGAME_STATE.IDLE;
 	}

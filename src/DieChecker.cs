@@ -23,12 +23,12 @@ public class DieChecker : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D other) {
 		if (other.gameObject.tag == "ObstacleCurrency") {
-			CharacterCurrency charCrynccy = other.gameObject.GetComponent<CharacterCurrency>();
+			CharacterCurrency candy = other.gameObject.GetComponent<CharacterCurrency>();
 			// The value is read before deactivation, and deactivating stops the same candy from
 			// being credited twice.
 			other.gameObject.SetActive(false);
 
-			SCharacter.instance.AddCurrency(charCrynccy.m_currentValue);
+			SCharacter.instance.AddCurrency(candy.m_currentValue);
 		}
 
 	}

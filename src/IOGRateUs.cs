@@ -29,7 +29,7 @@ interface IOGRateUs
 	/// Takes two separate gaps in minutes, one for the first incentivized prompt and one for the
 	/// later prompts.
 	/// </summary>
-	void ShowIncentRateUsIfConditions(int firstTimeGapInMinutes, int subsequentTimGapInMinutes);
+	void ShowIncentRateUsIfConditions(int firstTimeGapInMinutes, int subsequentTimeGapInMinutes);
 	/// <summary>
 	/// Shows an alert to prompt users to leave feedback or not. If true on either, we'll go to the native feedback screen and set userDefault 'rateUsRequestShown' to true.
 	/// If false then prompt, ask again later.

@@ -130,9 +130,9 @@ public class OGDatastore : Singleton<OGDatastore>, IOGDatastore
         {
             stopWatch.Stop();
             
-            double timeosec = stopWatch.Elapsed.TotalMilliseconds;
-            if (timeosec > m_maxDiskAccessTimeInMs) {
-                m_maxDiskAccessTimeInMs = timeosec;
+            double elapsedMs = stopWatch.Elapsed.TotalMilliseconds;
+            if (elapsedMs > m_maxDiskAccessTimeInMs) {
+                m_maxDiskAccessTimeInMs = elapsedMs;
                 m_maxDiskAccessModelName = modelName;
                 m_maxDiskAccessIsWrite = false;
             }
@@ -180,9 +180,9 @@ public class OGDatastore : Singleton<OGDatastore>, IOGDatastore
         {
             stopWatch.Stop();
 
-            double timeosec = stopWatch.Elapsed.TotalMilliseconds;
-            if (timeosec > m_maxDiskAccessTimeInMs) {
-                m_maxDiskAccessTimeInMs = timeosec;
+            double elapsedMs = stopWatch.Elapsed.TotalMilliseconds;
+            if (elapsedMs > m_maxDiskAccessTimeInMs) {
+                m_maxDiskAccessTimeInMs = elapsedMs;
                 m_maxDiskAccessModelName = modelName;
                 m_maxDiskAccessIsWrite = true;
             }

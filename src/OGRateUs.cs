@@ -375,23 +375,23 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
 	/// </summary>
 	OGRateUsDb LoadDb ()
 	{
-	    OGRateUsDb dsiRef = Singleton<OGDatastore>.Instance.GetModel<OGRateUsDb>() as OGRateUsDb;
-        for (; dsiRef.OGRateUsDbDsVersion < OGRateUsAppDsVersion; dsiRef.OGRateUsDbDsVersion++)
+	    OGRateUsDb rateUsDb = Singleton<OGDatastore>.Instance.GetModel<OGRateUsDb>() as OGRateUsDb;
+        for (; rateUsDb.OGRateUsDbDsVersion < OGRateUsAppDsVersion; rateUsDb.OGRateUsDbDsVersion++)
         {
-            switch (dsiRef.OGRateUsDbDsVersion)
+            switch (rateUsDb.OGRateUsDbDsVersion)
             {
                 case 0:
                     break;
                 default:
-                    dsiRef.OGRateUsDbDsVersion = OGRateUsAppDsVersion - 1;
+                    rateUsDb.OGRateUsDbDsVersion = OGRateUsAppDsVersion - 1;
                     break;
             }
         }
         // Save model to disk at the end
         Singleton<OGDatastore>.Instance.SaveModelToDisk<OGRateUsDb>();
         if (m_logEnabled)
-            OGUtil.ConvertObjectToXmlString(dsiRef, "OGRateUs Db", true);
-        return dsiRef;
+            OGUtil.ConvertObjectToXmlString(rateUsDb, "OGRateUs Db", true);
+        return rateUsDb;
 	}
 
 	/// <summary>

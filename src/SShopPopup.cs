@@ -48,12 +48,12 @@ public class SShopPopup : OGPopupScene
 
 		int index = 0;
 
-		List< CharacterSkin > skin = SCharacter.instance.m_listCharacterSkins;
+		List< CharacterSkin > skins = SCharacter.instance.m_listCharacterSkins;
 		
 		foreach(ShopButton button in m_listButtons)
 		{
-			skin[index].name = OGConstant.CharacterNames[index];
-			skin[index].price = OGConstant.CharacterPrices[index];
+			skins[index].name = OGConstant.CharacterNames[index];
+			skins[index].price = OGConstant.CharacterPrices[index];
 			
 			// Player has unlocked a character
 			if (OGDatastore.Instance.db.gameCharUnlocked[index])
@@ -62,7 +62,7 @@ public class SShopPopup : OGPopupScene
 				button.UpdateButton(0);
 				
 				button.m_objectCar.SetActive(true);
-				button.m_objectCar.GetComponent<Image>().overrideSprite = skin[index].idle;
+				button.m_objectCar.GetComponent<Image>().overrideSprite = skins[index].idle;
 				
 				button.m_textCurrency.text = string.Empty;
 				button.m_objectCandy.SetActive(false);
@@ -70,12 +70,12 @@ public class SShopPopup : OGPopupScene
 			}
 
 			// Check if need to unlock via ingame currency
-			else if (skin[index].isPriceBased)
+			else if (skins[index].isPriceBased)
 			{
 				// Update button sprite.
 				button.UpdateButton(2);
 
-				button.m_textCurrency.text = string.Empty + skin[index].price;
+				button.m_textCurrency.text = string.Empty + skins[index].price;
 				button.m_textCurrency.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
 					
 				button.m_objectCar.SetActive(false);
@@ -87,7 +87,7 @@ public class SShopPopup : OGPopupScene
 				// Update button sprite.
 				button.UpdateButton(1);
 				
-				button.m_textCurrency.text = string.Empty + skin[index].price + " pts";
+				button.m_textCurrency.text = string.Empty + skins[index].price + " pts";
 				
 				button.m_objectCar.SetActive(false);
 				button.m_objectCandy.SetActive(false);
@@ -144,7 +144,7 @@ public class SShopPopup : OGPopupScene
 			// Check if a character has been selected.
 			int i = 0;
 
-			List< CharacterSkin > skin = SCharacter.instance.m_listCharacterSkins;
+			List< CharacterSkin > skins = SCharacter.instance.m_listCharacterSkins;
 
 			foreach(ShopButton button in m_listButtons)
 			{
@@ -152,10 +152,10 @@ public class SShopPopup : OGPopupScene
 				bool hasPrevUnlocked = OGDatastore.Instance.db.gameCharUnlocked[i];
 
 				// Check if need to unlock character by ingame currency.
-				if (!hasPrevUnlocked && skin[i].isPriceBased && button.gameObject.name == btn.name && OGDatastore.Instance.db.currency >= skin[i].price)
+				if (!hasPrevUnlocked && skins[i].isPriceBased && button.gameObject.name == btn.name && OGDatastore.Instance.db.currency >= skins[i].price)
 				{
 					// Substract unlock price.
-					OGDatastore.Instance.db.currency -= skin[i].price;
+					OGDatastore.Instance.db.currency -= skins[i].price;
 					
 					// Unlock character.
 					OGDatastore.Instance.db.gameCharUnlocked[i] = true;
@@ -167,11 +167,11 @@ public class SShopPopup : OGPopupScene
 					
 					// Selection is changed
 					OGStats.Instance.db.totalCharactersBuy++;
-					OGStats.Instance.db.totalCoinsSpent += skin[i].price;
+					OGStats.Instance.db.totalCoinsSpent += skins[i].price;
 					OGStats.Instance.db.lastCharacterIndexBought = i;
-					OGStats.Instance.db.lastCoinSpentOnCharacter = skin[i].price;
-					OG.Tech.OGAnalytics_CharShop_AfterBuyingCharacter( skin[i].price, i );
-					OG.Tech.OGAnalytics_OnCoinSpent( skin[i].price, OGConstant.CharacterNames[i] );
+					OGStats.Instance.db.lastCoinSpentOnCharacter = skins[i].price;
+					OG.Tech.OGAnalytics_CharShop_AfterBuyingCharacter( skins[i].price, i );
+					OG.Tech.OGAnalytics_OnCoinSpent( skins[i].price, OGConstant.CharacterNames[i] );
 
 					// Update button sprite.
 					button.UpdateButton(0);
@@ -181,25 +181,25 @@ public class SShopPopup : OGPopupScene
 					
 					// Show character in UI.
 					button.m_objectCar.SetActive(true);
-					button.m_objectCar.GetComponent<Image>().overrideSprite = skin[i].idle;
+					button.m_objectCar.GetComponent<Image>().overrideSprite = skins[i].idle;
 
 					m_imageIcon = button.m_objectCar.GetComponent<Image>();
-					m_spriteIdle = skin[i].idle;
-					m_spriteFly = skin[i].charge;
+					m_spriteIdle = skins[i].idle;
+					m_spriteFly = skins[i].charge;
 
 					// Voice falls back from charge to land to jump sound, whichever clip exists
 					// first.
-					if (skin[i].sfxCharge)
+					if (skins[i].sfxCharge)
 					{
-						m_audioVoice = skin[i].sfxCharge;
+						m_audioVoice = skins[i].sfxCharge;
 					}
-					else if (skin[i].sfxLand)
+					else if (skins[i].sfxLand)
 					{
-						m_audioVoice = skin[i].sfxLand;
+						m_audioVoice = skins[i].sfxLand;
 					}
 					else
 					{
-						m_audioVoice = skin[i].sfxJump;
+						m_audioVoice = skins[i].sfxJump;
 					}
 
 					// Play audio voice
@@ -238,7 +238,7 @@ public class SShopPopup : OGPopupScene
 					OAudioMgr.Instance.PlaySFX( m_audioButton );
 				}
 
-				else if (!hasPrevUnlocked && skin[i].isPriceBased && button.gameObject.name == btn.name)
+				else if (!hasPrevUnlocked && skins[i].isPriceBased && button.gameObject.name == btn.name)
 				{
 					// The shake flag stops a second shake from starting on top of one that is
 					// still moving the object.
@@ -249,7 +249,7 @@ public class SShopPopup : OGPopupScene
 					}
 				}
 				// If high score has not reached for the character
-				else if (!skin[i].isPriceBased && button.gameObject.name == btn.name)
+				else if (!skins[i].isPriceBased && button.gameObject.name == btn.name)
 				{
 					if (!m_isCoinShaking)
 					{
@@ -259,7 +259,7 @@ public class SShopPopup : OGPopupScene
 					// a shake is running.
 					OAudioMgr.Instance.PlaySFX( m_audioAlert );
 					
-					string msg = string.Format( OGConstant.NotReachedScoreYetMessage, skin[i].price );
+					string msg = string.Format( OGConstant.NotReachedScoreYetMessage, skins[i].price );
 					
 					OGNativeAlert.Instance.ShowAlert(OGConstant.NotReachedScoreYetTitle,
 					                                 msg,
