@@ -127,11 +127,7 @@ public class MmediaAd
 
 	public string GetDeviceId()
 	{
-		string _did = string.Empty;
-
-        _did = MmediaAdAndroid.Instance().GetDeviceId();
-		
-		return _did;
+		return MmediaAdAndroid.Instance().GetDeviceId();
 	}
 
 	public void SetSDKLogLevel(SDKLogLevel logLevel)

@@ -130,7 +130,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
                 prefab = Singleton<OGTechMgr>.Instance.InstantiatePrefab("OGCrossSellAdPrefab");
             prefab.SetActive(true);
 
-            prefabController = prefab.gameObject.GetComponentInChildren<OGCrossSellPrefabController>();
+            prefabController = prefab.GetComponentInChildren<OGCrossSellPrefabController>();
 
             //CLEAN INSTALL 
             if (!Directory.Exists(CrossSellFolderPath))
@@ -1030,7 +1030,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
     {
         if (config == null)
         {
-            return string.Format("[OGCrossSell] 0 available app, config not found!");
+            return "[OGCrossSell] 0 available app, config not found!";
         }
 
         var priority = DetermineSkuPriorityFromConfig();

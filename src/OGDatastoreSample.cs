@@ -52,11 +52,10 @@ public class OGDatastoreSample : MonoBehaviour
 
     private void PatchDb()
     {
-        int i = OG.datastore.db.dbDsVersion;
         // Each pass has to raise dbDsVersion, or the loop never ends.
         while (OG.datastore.db.dbDsVersion < OGConstant.AppDsVersion)
         {
-            i = OG.datastore.db.dbDsVersion;
+            int i = OG.datastore.db.dbDsVersion;
 
             // A fresh db (version 0) just moves up one step; any other version jumps to the
             // current value with the increment below.

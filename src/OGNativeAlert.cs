@@ -64,7 +64,7 @@ public class OGNativeAlert : Singleton<OGNativeAlert>, IOGNativeAlert
     {
         int buttonIndex;
         if (int.TryParse(buttonStr, out buttonIndex))
-            StartCoroutine(PerformAlertDismissedCallBack((int)buttonIndex));
+            StartCoroutine(PerformAlertDismissedCallBack(buttonIndex));
     }
 
     // A callback on Unity main thread will ensure Unity functions will work properly

@@ -326,10 +326,8 @@ public class OGRateUs : Singleton<OGRateUs>, IOGRateUs
 		}
 	}
 
-	void OnKeyboardDone (string text)
+	void OnKeyboardDone (string comment)
 	{
-		string comment = text;
-
 		// Input that is empty or only whitespace is dropped, with no thank-you and no upload.
 		if (comment.Trim ().Length == 0) {
 			return;

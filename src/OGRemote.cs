@@ -157,8 +157,7 @@ public class OGRemote : Singleton<OGRemote>, IOGRemote
     // public to front-end
     public string PrintConfig()
     {
-        string xmlString = OGUtil.ConvertObjectToXmlString<RemoteConfig>(m_config);
-        return xmlString;
+        return OGUtil.ConvertObjectToXmlString<RemoteConfig>(m_config);
     }
 
     // load or create

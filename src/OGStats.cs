@@ -87,7 +87,7 @@ public class OGStats : Singleton<OGStats>, IOGStats
         Debug.LogFormat(
             "Printing OGStats...\n\n" +
             "========== OGSTATS - APP STATS ==========\n\n" +
-            "accumAppTimeInSeconds=[ " + Mathf.FloorToInt((float) _db.accumAppTimeInSeconds) + " seconds ]\n" +
+            "accumAppTimeInSeconds=[ " + Mathf.FloorToInt(_db.accumAppTimeInSeconds) + " seconds ]\n" +
             "accumAppTimeInMinutes=[ " + _db.accumAppTimeInMinutes + " minutes ]\n" +
             "numOfDaysInstalled=[ " + _db.numOfDaysInstalled + " days ]\n" +
             "numOfDaysActive=[ " + _db.numOfDaysActive + " days ]\n\n" +
@@ -105,13 +105,13 @@ public class OGStats : Singleton<OGStats>, IOGStats
 
     public int AppTimeInSeconds
     {
-        get { return Mathf.FloorToInt((float) _db.accumAppTimeInSeconds); }
+        get { return Mathf.FloorToInt(_db.accumAppTimeInSeconds); }
     }
 
     public int AppTimeInMinutes
     {
         // Rounded down, e.g. 119 s gives 1 minute.
-        get { return Mathf.FloorToInt((float) _db.accumAppTimeInSeconds/60f); }
+        get { return Mathf.FloorToInt(_db.accumAppTimeInSeconds/60f); }
     }
     
     public int SessionTimeInMinutes

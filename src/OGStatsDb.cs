@@ -278,7 +278,7 @@ public class OGStatsDb
         get
         {
             // Whole minutes rounded down; 150 seconds gives 2.
-            return (int) ( Mathf.FloorToInt( this.accumAppTimeInSeconds / 60.0f ) ) ;
+            return Mathf.FloorToInt( this.accumAppTimeInSeconds / 60.0f ) ;
         }
     }
 

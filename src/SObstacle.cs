@@ -31,12 +31,12 @@ public class SObstacle : MonoBehaviour
 
 		if (m_textmeshScore) 
 		{
-			m_textmeshScore.gameObject.GetComponent<Renderer> ().sortingOrder = 11;
+			m_textmeshScore.GetComponent<Renderer> ().sortingOrder = 11;
 		}
 
 		if (m_textmeshLabel) 
 		{
-			m_textmeshLabel.gameObject.GetComponent<Renderer> ().sortingOrder = 11;
+			m_textmeshLabel.GetComponent<Renderer> ().sortingOrder = 11;
 		}
 	}
 	

@@ -66,7 +66,7 @@ public class SShopPopup : OGPopupScene
 				
 				button.m_textCurrency.text = string.Empty;
 				button.m_objectCandy.SetActive(false);
-				button.m_textCurrency.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+				button.m_textCurrency.alignment = TextAnchor.MiddleCenter;
 			}
 
 			// Check if need to unlock via ingame currency
@@ -76,7 +76,7 @@ public class SShopPopup : OGPopupScene
 				button.UpdateButton(2);
 
 				button.m_textCurrency.text = string.Empty + skins[index].price;
-				button.m_textCurrency.GetComponent<Text>().alignment = TextAnchor.MiddleLeft;
+				button.m_textCurrency.alignment = TextAnchor.MiddleLeft;
 					
 				button.m_objectCar.SetActive(false);
 				button.m_objectCandy.SetActive(true);
@@ -91,7 +91,7 @@ public class SShopPopup : OGPopupScene
 				
 				button.m_objectCar.SetActive(false);
 				button.m_objectCandy.SetActive(false);
-				button.m_textCurrency.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+				button.m_textCurrency.alignment = TextAnchor.MiddleCenter;
 			}
 			
 			index ++;

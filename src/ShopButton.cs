@@ -42,21 +42,21 @@ public class ShopButton : MonoBehaviour
 					m_objectCar.SetActive(true);
 					m_textCurrency.gameObject.SetActive(false);
 					m_textCurrency.text = string.Empty;
-					m_objectCandy.gameObject.SetActive(false);
+					m_objectCandy.SetActive(false);
 				}
 				else if (i == 1)
 				{ 
 					m_objectCar.SetActive(false);
 					m_textCurrency.gameObject.SetActive(true); 
 					m_textCurrency.text = "10 PTS";
-					m_objectCandy.gameObject.SetActive(false);
+					m_objectCandy.SetActive(false);
 				}
 				else if (i == 2)
 				{ 
 					m_objectCar.SetActive(false);
 					m_textCurrency.gameObject.SetActive(true); 
 					m_textCurrency.text = "$100";
-					m_objectCandy.gameObject.SetActive(true);
+					m_objectCandy.SetActive(true);
 				}
 			}
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get; }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return m_activeSelf; } }
 		public bool activeInHierarchy { get { return m_activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
