@@ -50,7 +50,6 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics
 			GameAnalytics.SettingsGA.VerboseLogBuild = false;
 			GameAnalytics.SettingsGA.SubmitFpsAverage = false;
 			GameAnalytics.SettingsGA.SubmitFpsCritical = false;
-			GameAnalytics.SettingsGA.VerboseLogBuild = false;
 			GameAnalytics.SettingsGA.InfoLogEditor = false;
 			GameAnalytics.SettingsGA.InfoLogBuild = m_logEnabled;
 

@@ -1282,7 +1282,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
 
     #endregion
 
-    #region Debugging Funcrions
+    #region Debugging Functions
 
     private bool AppResumeCoroutineLock;
 
@@ -1355,7 +1355,7 @@ public class OGCrossSell : Singleton<OGCrossSell>, IOGCrossSell
 
     #endregion
 
-    #region 
+    #region MonoBehavior Cycles
 
     //https://docs.unity3d.com/ScriptReference/MonoBehaviour.OnApplicationPause.html
     void OnApplicationPause(bool pauseStatus)

@@ -18,7 +18,7 @@ public class OGNativeShare : Singleton<OGNativeShare>, IOGNativeShare
     private string screenshotFilePath { get { return Application.persistentDataPath + "/Screenshot.png"; } }
     #endregion
 
-    #region OGNativeShare
+    #region MonoBehavior Cycles
     private void Awake()
     {
         if (Application.isEditor)

@@ -477,7 +477,7 @@ public class OGRemote : Singleton<OGRemote>, IOGRemote
         {
             Debug.LogWarning("[OGRemote] :: Please call OGRemote.Instance.init() first before using.");
             return;
-        };
+        }
 
         StartCoroutine(_DownloadConfigCoroutine(isLive));
     }

@@ -42,7 +42,7 @@ public class OGStatsDb
 
     #endregion
 
-    #region The Second Launch debug.Variables
+    #region The Second Launch Variables
 
     public int      numOfDaysActive;
 

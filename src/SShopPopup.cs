@@ -176,9 +176,6 @@ public class SShopPopup : OGPopupScene
 					// Update button sprite.
 					button.UpdateButton(0);
 					
-					// Update button sprite.
-					button.UpdateButton(0);
-					
 					// Show character in UI.
 					button.m_objectCar.SetActive(true);
 					button.m_objectCar.GetComponent<Image>().overrideSprite = skins[i].idle;
