@@ -36,7 +36,7 @@ public class OGCrossSellSample : MonoBehaviour
         // here read both.
         OG.CrossSell.Init(OGConstant.Sku,
                           OGConstant.OGServerHostName,
-                          "live",
+                          OGCrossSell.EnvironmentLive,
                           // Trying to fix warning: Enable to download config only after X hours:
                           Debug.isDebugBuild ? 0 : Singleton<OGRemote__Mock>.Instance.config.OGCrossSellDownloadConfigOnlyAfterXHours,
                           true);

@@ -84,7 +84,7 @@ public class OGMmediaAdSample : MonoBehaviour
             OGConstant.MMediaAdAndroidRectangleApId,
             OGConstant.MMediaAdAndroidInterstitialApId,
             false,
-            45);
+            Singleton<OGRemote__Mock>.Instance.config.MMediaBannerAutoRefreshIntervalInSeconds);
 
         // Add delegates, first 3 are for banner ads, and the last 2 are for interstitial(fullscreen) ads
         MmediaAdAgent.OnLeaveApplication += OnBannerClickedLeavingApp;

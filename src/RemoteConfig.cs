@@ -11,7 +11,7 @@ public class RemoteConfig
     /// Copied from OGConstant.Sku when the instance is created.
     /// </summary>
     public string Sku = OGConstant.Sku;
-    public string ConfigSource = "local";
+    public string ConfigSource = OGRemote.ConfigSourceLocal;
     // determines whether the app should be in review mode.
     public bool InReview
     {
