@@ -205,13 +205,13 @@ public class BLevelManager : MonoBehaviour {
 			obsScript.m_objectBest.SetActive(false);
 		}
 
-        obsScript.m_spriteCharacter.gameObject.transform.localPosition = new Vector3(-1.61f, 0.29f, 0);
+        obsScript.m_spriteCharacter.transform.localPosition = new Vector3(-1.61f, 0.29f, 0);
 
         obsScript.SetSprite(SCharacter.instance.m_spritePlatform
             , SCharacter.instance.m_colorPlatformText);
 
         LeanTween.cancel(obsScript.m_spriteCharacter.gameObject);
-        obsScript.m_spriteCharacter.gameObject.GetComponent<UnlockJumper>().enabled = false;
+        obsScript.m_spriteCharacter.GetComponent<UnlockJumper>().enabled = false;
         obsScript.m_objectFlag.SetActive(true);
 
         // counter walks gameCharUnlocked in step with the skin list, so that array must be at
